@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.Advertisements;
+
+public class ZombieAI : MonoBehaviour {
+	public string[] anims;
+	GameObject playerTarget;
+	GameController gameController;
+	bool isDead;
+	UnityEngine.AI.NavMeshAgent agent;
+
+	void Start () {
+		// Tag comparison is case-sensitive, so the player must carry exactly this tag.
+		playerTarget = GameObject.FindGameObjectWithTag("player");
+		agent = GetComponent<UnityEngine.AI.NavMeshAgent>();
+		GameObject controller = GameObject.FindGameObjectWithTag("GameController");
+		gameController = controller.GetComponent<GameController>();
+	}
+
+	void Update () {
+		float distanceToPlayer = Vector3.Distance(playerTarget.transform.position, transform.position);
+		// Sets the destination again every frame so the path follows the moving player.
+		agent.SetDestination(playerTarget.transform.position);
+
+		if (distanceToPlayer <= agent.stoppingDistance)
+		{
+			agent.velocity = Vector3.zero;
+			agent.Stop();
+			// Each frame in range queues another Attack 10 seconds later. Player subtracts 1, so
+			// each Attack costs 2 health.
+			Invoke ("Attack", 10);
+		}else{
+			GetComponent<Animation>().CrossFade(anims[0], .1f);
+
+		}
+	
+	}
+
+    
+	public void Attack(){
+	
+		playerTarget.GetComponent<Player>().PlayerHealthDamage(3);
+		GetComponent<Animation>().CrossFade(anims[1], .1f);
+
+  
+		print ("attack");
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class DamageManager : MonoBehaviour {
+	public static int deadCount;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class FPSInputControllerMobile : MonoBehaviour {
+	public static bool isDraw;
+}

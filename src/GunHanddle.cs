@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class GunHanddle : MonoBehaviour {
+	public static bool shoudFire;
+}

@@ -28,6 +28,8 @@ public class AnimatedText : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 			if(CharterIndex > MissionStateMent[stringIndex].Length)
 			{
+				StartCoroutine("ClearingScreen");
+				yield break;
 			}
 			else
 			{

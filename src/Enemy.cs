@@ -18,7 +18,7 @@ public class Enemy : MonoBehaviour {
     public string[] anims;
 
   
-    int lastAttack;
+    float lastAttack;
     
 	GameController gameController;
     GameObject player;
@@ -104,6 +104,7 @@ public class Enemy : MonoBehaviour {
             
                 
                  GetComponent<Animation>().CrossFade(anims[1], .1f);
+                 lastAttack = Time.time;
                  // Player subtracts 1 from each hit, so this costs the player 3 health.
                  player.gameObject.GetComponent<Player>().PlayerHealthDamage(4);
                  }

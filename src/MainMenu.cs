@@ -52,6 +52,10 @@ public class MainMenu : MonoBehaviour {
 	int[] lockGunsPrice = new int[]{500,200,200};//gunsPrize
 	void Start()
     {
+		// A panel may have left time scale and volume at zero before the scene load, so both are
+		// restored.
+		Time.timeScale = 1;
+		AudioListener.volume = 1;
 
         // GameController sets these flags before returning here, and they pick which panel opens.
         // "elevels" picks the scroll of the last chosen environment.
@@ -76,7 +80,7 @@ public class MainMenu : MonoBehaviour {
         quitPanel.SetActive (false);
 		// Starts at 1, so level 0 is never unlocked here. Level i opens when "<i>unlocked" holds
 		// "true", which GameController.WinDialog writes.
-		for (int i = 1; i < levelsButtons.Length; i++) {
+		for (int i = 1; i < lockButtons.Length; i++) {
          	    levelStr = PlayerPrefs.GetString(i + "unlocked");
              	print(levelStr + " levelStr " + i);
 

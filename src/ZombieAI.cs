@@ -11,8 +11,8 @@ public class ZombieAI : MonoBehaviour {
 	UnityEngine.AI.NavMeshAgent agent;
 
 	void Start () {
-		// Tag comparison is case-sensitive, so the player must carry exactly this tag.
-		playerTarget = GameObject.FindGameObjectWithTag("player");
+		// Tag comparison is case-sensitive: the player carries "Player", as Enemy looks it up.
+		playerTarget = GameObject.FindGameObjectWithTag("Player");
 		agent = GetComponent<UnityEngine.AI.NavMeshAgent>();
 		GameObject controller = GameObject.FindGameObjectWithTag("GameController");
 		gameController = controller.GetComponent<GameController>();

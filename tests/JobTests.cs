@@ -228,7 +228,8 @@ public class JobTests {
 	[Fact]
 	public void RestartReplaysTheLevel() {
 		Level(2);
-		Run("wait 3", "Restart", "wait 0.1");
+		Run("wait 3", "PauseDialog true", "Restart", "wait 0.1");
+		Assert.Equal(1, Time.timeScale);
 		Assert.Equal("60", Get<Text>("Timer").text);
 		Assert.Equal("3", Get<Text>("KillTarget").text);
 	}

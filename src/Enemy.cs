@@ -8,8 +8,8 @@ public class Enemy : MonoBehaviour {
     public float playerDistanceDect;
     public float attackDelay;
     /// <summary>
-    /// Static, so one write from GameController stops every enemy at once. Each enemy's Start sets
-    /// it back to true.
+    /// Static, so one write from GameController stops every enemy at once. Each enemy's Start and
+    /// GameController.Resume set it back to true.
     /// </summary>
     public static bool shouldAttack;
 

@@ -230,6 +230,7 @@ public class GameController : MonoBehaviour {
 		// in.
 		pausePanel.transform.position = new Vector2 (4000, 520);
 		GunHanddle.shoudFire = true;
+		Enemy.shouldAttack = true;
 		AudioListener.volume = 1;
 		Time.timeScale = 1;
 		isDraw = true;
@@ -309,7 +310,7 @@ public class GameController : MonoBehaviour {
 
     void PauseDialogAdss()
     {
-        AdsScript.ShowAdOnLevelFail ();
+        AdsScript.ShowAdOnLevelCompleteOrPause ();
         AdsScript.ShowTopRightNativeAd();
         AdsScript.ShowBottomRightNativeAd();
         AdsScript.RemoveTopRightBanner();

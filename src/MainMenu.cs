@@ -103,7 +103,7 @@ public class MainMenu : MonoBehaviour {
 		gunsBuyText [1].text =""+ lockGunsPrice [1];
 		gunsBuyText [2].text =""+ lockGunsPrice [2];
 		gunSelectonalPanel.SetActive (false);
-		mainPanel.SetActive (true);
+		mainPanel.SetActive (!isLevelSelection);
 		enviromentTrue = false;
     }
 

@@ -27,10 +27,13 @@ public class ZombieAI : MonoBehaviour {
 		{
 			agent.velocity = Vector3.zero;
 			agent.Stop();
-			// Each frame in range queues another Attack 10 seconds later. Player subtracts 1, so
-			// each Attack costs 2 health.
-			Invoke ("Attack", 10);
+			// While in range one Attack at a time is queued, 10 seconds later. Player subtracts 1,
+			// so each Attack costs 2 health.
+			if (!IsInvoking ("Attack")) {
+				Invoke ("Attack", 10);
+			}
 		}else{
+			agent.Resume();
 			GetComponent<Animation>().CrossFade(anims[0], .1f);
 
 		}

@@ -176,6 +176,7 @@ namespace UnityEngine {
 		public void StartCoroutine(IEnumerator routine) => Step(routine);
 		public void StartCoroutine(string methodName) => Step((IEnumerator)Send(methodName));
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.target == this && i.method == methodName);
 		public static void print(object message) => Debug.Log(message);
 
 		void Step(IEnumerator routine) {

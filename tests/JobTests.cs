@@ -219,7 +219,7 @@ public class JobTests {
 		Run("Resume");
 		Assert.Equal(new Vector3(4000, 520, 0), At("PausePanel"));
 		Assert.Equal(1, Time.timeScale);
-		Assert.True(GunHanddle.shoudFire);
+		Assert.True(GunHanddle.shoudFire && Enemy.shouldAttack);
 		Run("PauseDialog true");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(0, AudioListener.volume);
@@ -240,6 +240,7 @@ public class JobTests {
 		Run("WinDialog", "wait 2.1", "NextLevel 1", "wait 0.1");
 		Assert.Equal(1, PlayerPrefs.GetInt("level"));
 		Assert.NotNull(Find("LevelSelectionPanel"));
+		Assert.Null(Find("MainPanel"));
 		Assert.False(Menu.lockButtons[1].activeSelf);
 		Run("SetLevel 1", "wait 3.1", "PauseDialog true", "wait 1.1", "LoadScene 1", "wait 0.1");
 		Assert.Null(Find("LevelSelectionPanel"));
@@ -296,9 +297,11 @@ public class JobTests {
 		Run("wait 3");
 		Assert.InRange(Vector3.Distance(At("Zombie"), At("Player")), 1, 1.5f);
 		Assert.Equal(100, player.currentHealth);
-		int attacks = Regex.Matches(Run("wait 9.5"), "attack").Count;
-		Assert.InRange(attacks, 1, 40);
-		Assert.Equal(100 - 2 * attacks, player.currentHealth, 3);
+		Assert.Single(Regex.Matches(Run("wait 9.5"), "attack"));
+		Assert.Equal(98, player.currentHealth, 3);
+		Find("Player").transform.position = new Vector3(0, 0, -10);
+		Run("wait 1");
+		Assert.True(At("Zombie").z < 0);
 	}
 
 	[Fact]

@@ -39,7 +39,7 @@ public class HelicopterDestroy : MonoBehaviour {
         // Destroy takes effect at the end of the frame, so transform.position can still place the
         // wreck, which is removed after 10 seconds.
         Destroy(gameObject);
-        GameObject crashTemp = Instantiate(crash, transform.position, Quaternion.identity) as GameObject;
+        GameObject crashTemp = Instantiate(crash, transform.position, Quaternion.identity);
         Destroy(crashTemp, 10);
 	}
 }

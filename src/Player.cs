@@ -58,8 +58,7 @@ public class Player : MonoBehaviour {
 
 
         currentHealth -= 0.000001f;
-        float temporaryPlayerhealth = currentHealth / maxHealth;
-        PlayerHealthBar(temporaryPlayerhealth);
+        PlayerHealthBar(currentHealth / maxHealth);
 
 
     }

@@ -9,7 +9,7 @@ public class AnimatedText : MonoBehaviour
 	public string[] MissionStateMent;
 
 	int stringIndex = 0;
-	int CharterIndex = 0;
+	int characterIndex = 0;
 	
 
 	void Start()
@@ -18,7 +18,7 @@ public class AnimatedText : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Adds one character every 0.1 seconds. CharterIndex may equal Length, so the last step shows
+	/// Adds one character every 0.1 seconds. characterIndex may equal Length, so the last step shows
 	/// the whole string.
 	/// </summary>
 	IEnumerator WaitForNextLetter()
@@ -26,15 +26,15 @@ public class AnimatedText : MonoBehaviour
 		while(true)
 		{
 			yield return new WaitForSeconds(0.1f);
-			if(CharterIndex > MissionStateMent[stringIndex].Length)
+			if(characterIndex > MissionStateMent[stringIndex].Length)
 			{
 				StartCoroutine("ClearingScreen");
 				yield break;
 			}
 			else
 			{
-				TextArea.text = MissionStateMent[stringIndex].Substring(0,CharterIndex);
-					CharterIndex++;
+				TextArea.text = MissionStateMent[stringIndex].Substring(0,characterIndex);
+					characterIndex++;
 				}
 		}
 	}
